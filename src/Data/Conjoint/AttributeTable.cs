@@ -274,9 +274,10 @@ namespace BRASATEC.Data.Conjoint
                 case AttributeCodingMethod.Linear:
                 case AttributeCodingMethod.UserSpecified:
                 case AttributeCodingMethod.Excluded:
+                case AttributeCodingMethod.Piecewise:
+                case AttributeCodingMethod.LogLinear:
                     return string.Format("{0} [{1}]", strLabel, ((IAttributeInfo)this).GetAttributeCodingMethod(iAtt).ToDescription());
                 default:
-                    // Piecewise and LogLinear are not listed here, so those codings throw.
                     throw new System.Exception("The attribute coding method is invalid.");
             }
         }

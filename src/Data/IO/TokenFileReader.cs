@@ -64,10 +64,13 @@ namespace BRASATEC.Data.IO
             if (this.que.Count == 0)
             {
                 string strLine = reader.ReadLine();
-                // Blank or whitespace-only lines are skipped and do not advance Line, so Line
-                // counts non-blank lines rather than physical lines.
+                // Blank or whitespace-only lines are skipped but still advance Line, so Line
+                // counts physical lines.
                 while (strLine != null && strLine.Trim().Length == 0)
+                {
+                    Line++;
                     strLine = reader.ReadLine();
+                }
                 if (strLine == null)
                     return null;
 
@@ -95,7 +98,12 @@ namespace BRASATEC.Data.IO
         public string GetNextLine()
         {
             if (this.que.Count == 0)
-                return reader.ReadLine();
+            {
+                string strLine = reader.ReadLine();
+                if (strLine != null)
+                    Line++;
+                return strLine;
+            }
             else
                 throw new Exception("The token queue is not empty.  You cannot read part of a line.");
         }
