@@ -30,6 +30,9 @@ namespace BRASATEC.Tests
             Assert.Equal(new[] { 1.0, 2.0, 4.0 }, info.GetAttributeLevelValues(1, false));
             Assert.Equal(new[] { 1.0, 2.0, 3.0 }, Create(AttributeCodingMethod.PartWorth).Attributes[0].Levels.Select(l => l.Value));
             Assert.False(((ISupportDirtyEvents)info).IsDirty);
+
+            info.AvailableCodingMethods = info.AvailableCodingMethods.Where(c => c != AttributeCodingMethod.Excluded);
+            Assert.Equal("PartWorth Linear UserSpecified Piecewise LogLinear", string.Join(" ", info.AvailableCodingMethods));
         }
 
         [Fact]
@@ -112,6 +115,10 @@ namespace BRASATEC.Tests
             Assert.Equal(new[] { 1, 2 }, table.Interactions.Select(i => i.Attribute1));
             info.RemoveInteraction(0);
             Assert.Equal(0, info.GetInteractionIdx(0, 2));
+
+            info.AddInteraction(1, 3);
+            info.RemoveAttribute(1);
+            Assert.Equal(new[] { "1x0" }, table.Interactions.Select(i => i.Attribute1 + "x" + i.Attribute2));
         }
 
         [Fact]

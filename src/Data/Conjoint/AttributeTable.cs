@@ -257,6 +257,14 @@ namespace BRASATEC.Data.Conjoint
         {
             if (iAtt < 0 || iAtt >= lstAttributes.Count) throw new System.ArgumentException();
             lstAttributes.RemoveAt(iAtt);
+            // Interactions with the removed attribute go, and later attribute indices move down by
+            // one; that keeps the CompareTo order, so no re-sort is needed.
+            lstInteractions.RemoveAll(intCheck => intCheck.Attribute1 == iAtt || intCheck.Attribute2 == iAtt);
+            foreach (AttributeInteraction intCheck in lstInteractions)
+            {
+                if (intCheck.Attribute1 > iAtt) intCheck.Attribute1--;
+                if (intCheck.Attribute2 > iAtt) intCheck.Attribute2--;
+            }
             ((BRASATEC.Application.ISupportDirtyEvents)this).SetDirty();
             return bIsDirty;
         }
@@ -577,10 +585,12 @@ namespace BRASATEC.Data.Conjoint
         IEnumerable<AttributeCodingMethod> IAttributeInfo.AvailableCodingMethods
         {
             get { return lstAvailableCodings; }
-            // The list is cleared first, so assigning null leaves no coding methods available.
-            set { lstAvailableCodings.Clear();
-                if(value!=null)
-                    lstAvailableCodings = value.ToList();
+            // The value is copied before the list is cleared, so a query over the current list
+            // still sees it; assigning null leaves no coding methods available.
+            set { List<AttributeCodingMethod> lstValue = (value != null) ? value.ToList() : null;
+                lstAvailableCodings.Clear();
+                if(lstValue!=null)
+                    lstAvailableCodings = lstValue;
             }
         }
 
