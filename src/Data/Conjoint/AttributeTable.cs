@@ -713,7 +713,7 @@ namespace BRASATEC.Data.Conjoint
         {
             // Always true afterward; the event fires on every call, even when the table was
             // already dirty.
-            bIsDirty = bIsDirty || true;
+            bIsDirty = true;
             if (eventDirtyChanged != null)
             {
                 // The argument is always Dirty here, since the flag was just set.
