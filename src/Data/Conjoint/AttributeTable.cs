@@ -643,17 +643,17 @@ namespace BRASATEC.Data.Conjoint
                         break;
                 }
             }
-            foreach (AttributeInteraction att in lstInteractions)
+            foreach (AttributeInteraction intCheck in lstInteractions)
             {
                 int iLevels1 = 0;
                 int iLevels2 = 0;
-                switch (lstAttributes[att.Attribute1].CodingMethod)
+                switch (lstAttributes[intCheck.Attribute1].CodingMethod)
                 {
                     case AttributeCodingMethod.PartWorth:
                     case AttributeCodingMethod.Piecewise:
                         // Interaction size is the product of each side's coded parameters; for
                         // example, 3 and 4 part-worth levels with a reference give 2×3=6.
-                        iLevels1 = lstAttributes[att.Attribute1].LevelCount - iLessLevel;
+                        iLevels1 = lstAttributes[intCheck.Attribute1].LevelCount - iLessLevel;
                         break;
                     case AttributeCodingMethod.Linear:
                     case AttributeCodingMethod.UserSpecified:
@@ -666,11 +666,11 @@ namespace BRASATEC.Data.Conjoint
 
                 // No Excluded case is needed here, since iLevels2 stays 0 and the product is then
                 // 0.
-                switch (lstAttributes[att.Attribute2].CodingMethod)
+                switch (lstAttributes[intCheck.Attribute2].CodingMethod)
                 {
                     case AttributeCodingMethod.PartWorth:
                     case AttributeCodingMethod.Piecewise:
-                        iLevels2 = lstAttributes[att.Attribute2].LevelCount - iLessLevel;
+                        iLevels2 = lstAttributes[intCheck.Attribute2].LevelCount - iLessLevel;
                         break;
                     case AttributeCodingMethod.Linear:
                     case AttributeCodingMethod.UserSpecified:
@@ -780,15 +780,15 @@ namespace BRASATEC.Data.Conjoint
             for(int idx=0; idx<lstInteractions.Count; idx++)
             {
                 //Validate coding interactions
-                AttributeInteraction cd = Interactions[idx];
+                AttributeInteraction intCheck = Interactions[idx];
                 // Out-of-range or excluded attributes make the interaction a warning, not an
                 // error; the bounds check runs first so the Attributes lookups cannot go out of
                 // range.
-                if (cd.Attribute1 < 0 || cd.Attribute1 >= lstAttributes.Count || cd.Attribute2 < 0 || cd.Attribute2 >= lstAttributes.Count)
+                if (intCheck.Attribute1 < 0 || intCheck.Attribute1 >= lstAttributes.Count || intCheck.Attribute2 < 0 || intCheck.Attribute2 >= lstAttributes.Count)
                     lstErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring interaction #{0} because one of the  attributes does not exist.", idx + 1);
-                else if (Attributes[cd.Attribute1].CodingMethod == AttributeCodingMethod.Excluded)
+                else if (Attributes[intCheck.Attribute1].CodingMethod == AttributeCodingMethod.Excluded)
                     lstErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring interaction #{0} because one of the attributes is excluded.", idx + 1);
-                else if (Attributes[cd.Attribute2].CodingMethod == AttributeCodingMethod.Excluded)
+                else if (Attributes[intCheck.Attribute2].CodingMethod == AttributeCodingMethod.Excluded)
                     lstErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring interaction #{0} because one of the attributes is excluded.", idx + 1);
             }
             return lstErrors;
