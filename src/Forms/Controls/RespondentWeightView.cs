@@ -37,12 +37,12 @@ namespace BRASATEC.Forms.Controls
                     this.Items.Add(NoneText);
                     this.Items.AddRange(DemographicData.DemographicLabels.ToArray());
 
-                    int x = RespondentWeightInfo.GetRespondentWeightingVariable();
+                    int iWeightVar = RespondentWeightInfo.GetRespondentWeightingVariable();
                     // A stored index outside the current list, for example 5 when a new file has
                     // three labels, falls back to index 0, no weighting.
-                    if (x >= 0 && x < this.Items.Count)
+                    if (iWeightVar >= 0 && iWeightVar < this.Items.Count)
                     {
-                        this.SelectedIndex = x;
+                        this.SelectedIndex = iWeightVar;
                     }
                     else
                     {
@@ -78,10 +78,10 @@ namespace BRASATEC.Forms.Controls
                     this.Items.Add(NoneText);
                     this.Items.AddRange(DemographicData.DemographicLabels.ToArray());
 
-                    int x = RespondentWeightInfo.GetRespondentWeightingVariable();
-                    if (x >= 0 && x < this.Items.Count)
+                    int iWeightVar = RespondentWeightInfo.GetRespondentWeightingVariable();
+                    if (iWeightVar >= 0 && iWeightVar < this.Items.Count)
                     {
-                        this.SelectedIndex = x;
+                        this.SelectedIndex = iWeightVar;
                     }
                     else
                     {
